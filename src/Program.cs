@@ -65,7 +65,7 @@ namespace AndroidConversionExecutable
           String fileBase = file.Substring(file.LastIndexOf("src") + 4);
 
           String newCorrectPath = Directory.GetCurrentDirectory() + "\\GdxWrapper\\AndroidStudio\\GdxWrapper\\core\\src\\" + fileBase;
-          String newCorrectPath2 = newCorrectPath.Substring(0, newCorrectPath.LastIndexOf("\\") + 1);
+          String newCorrectPath2 = newCorrectPath.Substring(0, newCorrectPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
           Directory.CreateDirectory(newCorrectPath2);
           // The entry class is never copied; a fresh file named for this layout is written from
           // the template instead.
@@ -77,7 +77,7 @@ namespace AndroidConversionExecutable
           {
             // The writer appends, but the preceding delete normally leaves no old file to append
             // to.
-            using (StreamWriter sw = new StreamWriter(newCorrectPath.Substring(0, newCorrectPath.LastIndexOf("\\")) + "\\GdxWrapperCore.java", true))
+            using (StreamWriter sw = new StreamWriter(newCorrectPath.Substring(0, newCorrectPath.LastIndexOf(Path.DirectorySeparatorChar)) + "\\GdxWrapperCore.java", true))
             {
               sw.Write(coreJavaFile.Replace("<{[className]}>", "GdxWrapperCore"));
             }
@@ -96,7 +96,7 @@ namespace AndroidConversionExecutable
         {
           String fileBase = file.Substring(file.LastIndexOf("src") + 4);
           String newCorrectPath = Directory.GetCurrentDirectory() + "\\GdxWrapper\\AIDE\\GdxWrapper\\gdx-game\\src\\" + fileBase;
-          String newCorrectPath2 = newCorrectPath.Substring(0, newCorrectPath.LastIndexOf("\\") + 1);
+          String newCorrectPath2 = newCorrectPath.Substring(0, newCorrectPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
           Directory.CreateDirectory(newCorrectPath2);
           if (!file.EndsWith("GdxWrapperCore.java"))
           {
@@ -104,7 +104,7 @@ namespace AndroidConversionExecutable
           }
           else
           {
-            using (StreamWriter sw = new StreamWriter(newCorrectPath.Substring(0, newCorrectPath.LastIndexOf("\\")) + "\\MyGdxGame.java", true))
+            using (StreamWriter sw = new StreamWriter(newCorrectPath.Substring(0, newCorrectPath.LastIndexOf(Path.DirectorySeparatorChar)) + "\\MyGdxGame.java", true))
             {
               sw.Write(coreJavaFile.Replace("<{[className]}>", "MyGdxGame"));
             }

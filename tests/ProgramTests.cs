@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using AndroidConversionExecutable;
+using Xunit;
+
+// One class, so that the tests, which each set the current directory, run one at a time.
+public class ProgramTests
+{
+  const String AIDE = "GdxWrapper/AIDE/GdxWrapper/gdx-game/src/";
+  const String STUDIO = "GdxWrapper/AndroidStudio/GdxWrapper/core/src/";
+
+  public ProgramTests()
+  {
+    String dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+    Directory.CreateDirectory(dir);
+    Directory.SetCurrentDirectory(dir);
+  }
+
+  static void Write(String path)
+  {
+    Directory.CreateDirectory(Path.GetDirectoryName(path));
+    File.WriteAllText(path, path);
+  }
+
+  static void Converts(String from, String to, String entry, String core, Action copy)
+  {
+    Write(from + "com/demo/A.java");
+    Write(from + "com/demo/" + entry + ".java");
+    Write(from + "com/demo/Gallery/IntroMenuMode.java");
+    Write(to + "com/old/Stale.java");
+    copy();
+    Assert.False(File.Exists(to + "com/old/Stale.java"));
+    Assert.Equal(from + "com/demo/A.java", File.ReadAllText(to + "com/demo/A.java"));
+    Assert.True(File.Exists(to + "com/demo/Gallery/IntroMenuMode.java"));
+    Assert.False(File.Exists(to + "com/demo/" + entry + ".java"));
+    Assert.Contains("public class " + core + " extends", File.ReadAllText(to + "com/demo/" + core + ".java"));
+  }
+
+  [Fact]
+  public void AIDEtoSTUDIOReplacesTheTreeAndWritesGdxWrapperCore()
+  {
+    Converts(AIDE, STUDIO, "MyGdxGame", "GdxWrapperCore", Program.copyAIDEtoSTUDIO);
+  }
+
+  [Fact]
+  public void STUDIOtoAIDEReplacesTheTreeAndWritesMyGdxGame()
+  {
+    Converts(STUDIO, AIDE, "GdxWrapperCore", "MyGdxGame", Program.copySTUDIOtoAIDE);
+  }
+
+  [Fact]
+  public void ASourceWithNoFileLeavesTheTargetAlone()
+  {
+    Directory.CreateDirectory(AIDE + "com/demo");
+    Write(STUDIO + "com/demo/B.java");
+    Program.copyAIDEtoSTUDIO();
+    Assert.True(File.Exists(STUDIO + "com/demo/B.java"));
+  }
+}
