@@ -116,8 +116,11 @@ namespace AndroidConversionExecutable
       #endregion
       static void Main(string[] args)
     {
-      // Only the AIDE-to-Studio direction runs; copySTUDIOtoAIDE is the mirror of it.
-      copyAIDEtoSTUDIO();
+      // With the argument STUDIOtoAIDE the mirror runs, Studio back to AIDE; else AIDE to Studio.
+      if (args.Length > 0 && args[0] == "STUDIOtoAIDE")
+        copySTUDIOtoAIDE();
+      else
+        copyAIDEtoSTUDIO();
     }
   }
 }

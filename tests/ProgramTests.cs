@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using AndroidConversionExecutable;
 using Xunit;
 
@@ -22,6 +23,12 @@ public class ProgramTests
     File.WriteAllText(path, path);
   }
 
+  // Runs the program as its start does, through Main.
+  static void Start(params String[] args)
+  {
+    typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { args });
+  }
+
   static void Converts(String from, String to, String entry, String core, Action copy)
   {
     Write(from + "com/demo/A.java");
@@ -39,13 +46,13 @@ public class ProgramTests
   [Fact]
   public void AIDEtoSTUDIOReplacesTheTreeAndWritesGdxWrapperCore()
   {
-    Converts(AIDE, STUDIO, "MyGdxGame", "GdxWrapperCore", Program.copyAIDEtoSTUDIO);
+    Converts(AIDE, STUDIO, "MyGdxGame", "GdxWrapperCore", () => Start());
   }
 
   [Fact]
   public void STUDIOtoAIDEReplacesTheTreeAndWritesMyGdxGame()
   {
-    Converts(STUDIO, AIDE, "GdxWrapperCore", "MyGdxGame", Program.copySTUDIOtoAIDE);
+    Converts(STUDIO, AIDE, "GdxWrapperCore", "MyGdxGame", () => Start("STUDIOtoAIDE"));
   }
 
   [Fact]
