@@ -12,7 +12,7 @@ namespace AndroidConversionExecutable
         /// </summary>
         public static String coreJavaFile = "package com.velvilin.gdxwrapper;\n\nimport com.badlogic.gdx.ApplicationAdapter;\nimport com.velvilin.GameLib.AppCore;\nimport com.velvilin.Gallery.IntroMenuMode;\n\npublic class <{[className]}> extends ApplicationAdapter\n{\nAppCore appCore = new AppCore(true);\n\n@Override\npublic void create() { appCore.create(new IntroMenuMode()); }\n\n@Override\npublic void render() { appCore.render(); }\n\n@Override\npublic void dispose() { appCore.dispose(); }\n\n@Override\npublic void resize(int width, int height) { }\n\n@Override\npublic void pause() { }\n\n@Override\npublic void resume() { }\n\n}";
 
-      private static List<string> DirSearch(string sDir)
+      private static List<string> DirSearch(string sDir, bool nested = false)
       {
         List<string> files = new List<string>();
         try
@@ -26,14 +26,19 @@ namespace AndroidConversionExecutable
             {
               files.Add(f);
             }
-            files.AddRange(DirSearch(d));
+            files.AddRange(DirSearch(d, true));
           }
 
         }
         catch (System.Exception excpt)
         {
+          // A failure at any depth goes up to the first call, which then returns no file, so a
+          // partly read tree is never taken for the whole.
+          if (nested)
+            throw;
           Console.WriteLine(excpt.Message + "\n press any key to continue");
           Console.ReadKey();
+          files.Clear();
         }
 
         return files;
@@ -59,10 +64,10 @@ namespace AndroidConversionExecutable
             Directory.Delete(Directory.GetCurrentDirectory() + "\\GdxWrapper\\AndroidStudio\\GdxWrapper\\core\\src\\",true);
         foreach (String file in files)
         {
-          // Text after the last "src" plus its following backslash, e.g.
+          // Text after the first "src" below the current folder plus its following backslash, e.g.
           // "...\gdx-game\src\com\a\B.java" gives "com\a\B.java"; a later folder containing "src"
-          // in its name would shift this cut.
-          String fileBase = file.Substring(file.LastIndexOf("src") + 4);
+          // in its name stays in that text.
+          String fileBase = file.Substring(file.IndexOf("src", Directory.GetCurrentDirectory().Length) + 4);
 
           String newCorrectPath = Directory.GetCurrentDirectory() + "\\GdxWrapper\\AndroidStudio\\GdxWrapper\\core\\src\\" + fileBase;
           String newCorrectPath2 = newCorrectPath.Substring(0, newCorrectPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
@@ -94,7 +99,7 @@ namespace AndroidConversionExecutable
             Directory.Delete(Directory.GetCurrentDirectory() + "\\GdxWrapper\\AIDE\\GdxWrapper\\gdx-game\\src\\", true);
         foreach (String file in files)
         {
-          String fileBase = file.Substring(file.LastIndexOf("src") + 4);
+          String fileBase = file.Substring(file.IndexOf("src", Directory.GetCurrentDirectory().Length) + 4);
           String newCorrectPath = Directory.GetCurrentDirectory() + "\\GdxWrapper\\AIDE\\GdxWrapper\\gdx-game\\src\\" + fileBase;
           String newCorrectPath2 = newCorrectPath.Substring(0, newCorrectPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
           Directory.CreateDirectory(newCorrectPath2);

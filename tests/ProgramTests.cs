@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
 using AndroidConversionExecutable;
 using Xunit;
 
@@ -55,11 +57,19 @@ public class ProgramTests
     Converts(STUDIO, AIDE, "GdxWrapperCore", "MyGdxGame", () => Start("STUDIOtoAIDE"));
   }
 
+  [DllImport("libc")]
+  static extern int mkdir(byte[] path, int mode);
+
   [Fact]
-  public void ASourceWithNoFileLeavesTheTargetAlone()
+  public void AnEmptyOrUnreadableSourceLeavesTheTargetAlone()
   {
     Directory.CreateDirectory(AIDE + "com/demo");
     Write(STUDIO + "com/demo/B.java");
+    Program.copyAIDEtoSTUDIO();
+    Assert.True(File.Exists(STUDIO + "com/demo/B.java"));
+    // A.java is found before a folder whose name is no UTF-8, and so cannot be listed.
+    Write(AIDE + "com/demo/A.java");
+    mkdir(Encoding.GetEncoding("iso-8859-1").GetBytes(AIDE + "com/demo/\u00ff\0"), 511);
     Program.copyAIDEtoSTUDIO();
     Assert.True(File.Exists(STUDIO + "com/demo/B.java"));
   }
